@@ -47,11 +47,12 @@ namespace PCN874ReportingAssistanceTool
 			m_alLines.Add(string.Empty);
 			m_alLines.Add(string.Format(m_rm.GetString("Summary_FTID"), pcn874fInput.Header.VATTaxpayerIdentificationNumber));
 			// Each total is round-tripped through ToString and long.Parse, so a value whose text
-			// is not a whole number within long range throws here and the form is never built.
-			m_alLines.Add(string.Format(m_rm.GetString("Summary_LT"), long.Parse(pcn874fInput.Header.TotalTaxableSales.ToString())));
-			m_alLines.Add(string.Format(m_rm.GetString("Summary_ToT"), long.Parse(pcn874fInput.Header.TotalTaxableSalesVAT.ToString())));
-			m_alLines.Add(string.Format(m_rm.GetString("Summary_ET"), long.Parse(pcn874fInput.Header.ZeroValueOrExemptSalesTotal.ToString())));
-			m_alLines.Add(string.Format(m_rm.GetString("Summary_ToFAI"), long.Parse(pcn874fInput.Header.EquipmentInputsTotaVAT.ToString())));
+			// is not a whole number within long range throws here and the form is never built. The
+			// text is the file's format, so it is parsed with the invariant culture.
+			m_alLines.Add(string.Format(m_rm.GetString("Summary_LT"), long.Parse(pcn874fInput.Header.TotalTaxableSales.ToString(), System.Globalization.CultureInfo.InvariantCulture)));
+			m_alLines.Add(string.Format(m_rm.GetString("Summary_ToT"), long.Parse(pcn874fInput.Header.TotalTaxableSalesVAT.ToString(), System.Globalization.CultureInfo.InvariantCulture)));
+			m_alLines.Add(string.Format(m_rm.GetString("Summary_ET"), long.Parse(pcn874fInput.Header.ZeroValueOrExemptSalesTotal.ToString(), System.Globalization.CultureInfo.InvariantCulture)));
+			m_alLines.Add(string.Format(m_rm.GetString("Summary_ToFAI"), long.Parse(pcn874fInput.Header.EquipmentInputsTotaVAT.ToString(), System.Globalization.CultureInfo.InvariantCulture)));
 		}
 
 
@@ -106,7 +107,11 @@ namespace PCN874ReportingAssistanceTool
 
 		private void m_tsmiPrintPreview_Click(object sender, System.EventArgs e)
 		{
+			// Mono's preview leaves its own print controller on the document, and a later Print
+			// would then go to the preview again, so the document's controller is put back.
+			PrintController pcPrevious = m_pd.PrintController;
 			m_ppdlg.ShowDialog();
+			m_pd.PrintController = pcPrevious;
 		}
 
 
