@@ -259,8 +259,8 @@ namespace PCN874ReportingAssistanceTool
 		protected void ValidateHebrewLocalization()
 		{
 			// The ".vshost" suffix is stripped so that, under the debugging host, the name still
-			// matches the satellite assembly in the HE folder.
-			if (File.Exists(String.Format("{0}\\HE\\{1}.resources.dll", Application.StartupPath, Process.GetCurrentProcess().ProcessName.Replace(".vshost", string.Empty))))
+			// matches the satellite assembly in the he folder.
+			if (File.Exists(String.Format("{0}\\he\\{1}.resources.dll", Application.StartupPath, Process.GetCurrentProcess().ProcessName.Replace(".vshost", string.Empty))))
 			{
 				m_sxmlf.HebrewResourcesPresent = true;
 			}

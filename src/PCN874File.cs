@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Collections;
+using System.Globalization;
 using System.Xml.Serialization;
 
 /* This file defines the behavior of a PCN874 Gov file containing 3 types of entries: Header entry, Transactions entries and Closing entry.
@@ -122,8 +123,9 @@ namespace PCN874ReportingAssistanceTool
 
                 // Each side is turned into its signed text form and parsed back as a long. For
                 // example, "+0000000100" plus "-0000000250" gives -150, which is stored as Minus
-                // with 150.
-                long lResult = long.Parse(ai1.ToString()) + long.Parse(ai2.ToString());
+                // with 150. The text is the file's format, so it is parsed with the invariant
+                // culture: not every culture's plus sign is a plain '+'.
+                long lResult = long.Parse(ai1.ToString(), CultureInfo.InvariantCulture) + long.Parse(ai2.ToString(), CultureInfo.InvariantCulture);
                 return new AmountInfo(lResult < 0 ? SignEnum.Minus : SignEnum.Plus, Math.Abs(lResult), ai1.AmountFormattingLength);
 
             }
