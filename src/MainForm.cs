@@ -138,6 +138,10 @@ namespace PCN874ReportingAssistanceTool
 			bndg.ControlUpdateMode = ControlUpdateMode.OnPropertyChanged;
 			bndg.DataSourceUpdateMode = DataSourceUpdateMode.OnPropertyChanged;
 			bndg = m_tbUnifiedFederalTaxID.DataBindings.Add("Text", m_sxmlf, "LastUnifiedFederalTaxID");
+			// Text that is not a number, such as an emptied box, is not a long; with formatting
+			// enabled the binding keeps the last number instead of throwing, and the Validating
+			// handler tells the user.
+			bndg.FormattingEnabled = true;
 			bndg.ControlUpdateMode = ControlUpdateMode.OnPropertyChanged;
 			bndg.DataSourceUpdateMode = DataSourceUpdateMode.OnPropertyChanged;
 			bndg = m_tbPath.DataBindings.Add("Text", m_sxmlf, "FilePath");
