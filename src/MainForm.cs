@@ -307,8 +307,9 @@ namespace PCN874ReportingAssistanceTool
 				ofd.CheckPathExists = true;
 				ofd.InitialDirectory = Environment.CurrentDirectory;
 				ofd.Multiselect = bMultiselect;
-				// RestoreDirectory is false, so picking a file moves Environment.CurrentDirectory.
-				// That directory is what gets saved as LastOpenSaveDirectory on close.
+				// Picking a file moves Environment.CurrentDirectory to its folder (set below, as
+				// not every dialog moves it). That directory is saved as LastOpenSaveDirectory on
+				// close.
 				ofd.RestoreDirectory = false;
 				ofd.ShowReadOnly = false;
 				ofd.SupportMultiDottedExtensions = true;
@@ -316,6 +317,7 @@ namespace PCN874ReportingAssistanceTool
 				ofd.ValidateNames = true;
 				if (ofd.ShowDialog() == DialogResult.OK)
 				{
+					Environment.CurrentDirectory = Path.GetDirectoryName(ofd.FileName);
 					return new ArrayList(ofd.FileNames);
 				}
 				else
@@ -399,6 +401,7 @@ namespace PCN874ReportingAssistanceTool
 				sfd.ValidateNames = true;
 				if (sfd.ShowDialog() == DialogResult.OK)
 				{
+					Environment.CurrentDirectory = Path.GetDirectoryName(sfd.FileName);
 					m_tbPath.Text = sfd.FileName;
 					ValidateGenerateOutputAndValidateCompaniesButtons();
 				}
@@ -526,9 +529,9 @@ namespace PCN874ReportingAssistanceTool
 				bsComp.SuspendBinding();
 				foreach(DataGridViewRow dgvr in dgv.SelectedRows)
 				{
-					// Removing a bound row also removes its CompanyInfo from the underlying
-					// ArrayList through the BindingSource.
-					dgv.Rows.Remove(dgvr);
+					// Removing the bound item through the BindingSource takes its CompanyInfo out
+					// of the underlying ArrayList and its row out of the grid.
+					bsComp.Remove(dgvr.DataBoundItem);
 				}
 				bsComp.ResumeBinding();
 				ValidateGenerateOutputAndValidateCompaniesButtons();
@@ -778,6 +781,14 @@ namespace PCN874ReportingAssistanceTool
 					}
 				}
 			}
+		}
+		
+		private void m_dgvCompanies_CellEndEdit(object objSender, DataGridViewCellEventArgs dgvcea)
+		{
+			// Not every grid raises CellParsing when an edit is committed, so the committed value
+			// is handed on to m_dgv_CellParsing here as well.
+			DataGridViewCell dgvc = m_dgvCompanies[dgvcea.ColumnIndex, dgvcea.RowIndex];
+			m_dgv_CellParsing(m_dgvCompanies, new DataGridViewCellParsingEventArgs(dgvcea.RowIndex, dgvcea.ColumnIndex, dgvc.Value, dgvc.ValueType, dgvc.InheritedStyle));
 		}
 		
 		private void m_rbtnHebrew_CheckedChanged(object objSender, EventArgs ea)
@@ -1041,6 +1052,7 @@ namespace PCN874ReportingAssistanceTool
 			m_dgvCompanies.RowHeadersWidthSizeMode = DataGridViewRowHeadersWidthSizeMode.AutoSizeToAllHeaders;
 			m_dgvCompanies.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
 			m_dgvCompanies.CellParsing += new DataGridViewCellParsingEventHandler(m_dgv_CellParsing);
+			m_dgvCompanies.CellEndEdit += new DataGridViewCellEventHandler(m_dgvCompanies_CellEndEdit);
 			m_dgvCompanies.CellFormatting += new DataGridViewCellFormattingEventHandler(m_dgv_CellFormatting);
 			m_dgvCompanies.SelectionChanged += new EventHandler(m_dgv_SelectionChanged);
 			// 

@@ -1,0 +1,67 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using Xunit;
+
+namespace PCN874ReportingAssistanceTool.Tests
+{
+	/// <summary>
+	/// The main form as the program starts it: settings beside the program, then the chooser.
+	/// </summary>
+	public class MainFormTests
+	{
+		[Fact]
+		public void MergeTab_RemoveAndRename_AreSavedOnClose()
+		{
+			string strSettings = String.Format( "{0}\\Settings.xml", Application.StartupPath );
+			SettingsXMLFile sxmlf = new SettingsXMLFile();
+			foreach ( string strName in new string[] { "Alpha", "Beta", "Delta" } )
+			{
+				sxmlf.Companies.Add( new CompanyInfo { CompanyName = strName,
+					CompanyFilePath = SampleReport.WriteSound( "111111111", "+00000001000",
+						"+000000050" ) } );
+			}
+			sxmlf.Write( strSettings );
+			// The chooser runs its own loop inside the main form's constructor.
+			Timer tmr = new Timer { Interval = 100 };
+			tmr.Tick += delegate
+			{
+				foreach ( Form frm in Application.OpenForms )
+				{
+					if ( frm is AssistanceToolForm )
+					{
+						tmr.Stop();
+						( (Button)frm.Controls[ "m_btnMergeTool" ] ).PerformClick();
+						return;
+					}
+				}
+			};
+			tmr.Start();
+			try
+			{
+				MainForm mf = new MainForm();
+				mf.Show();
+				DataGridView dgv = (DataGridView)mf.Controls.Find( "m_dgvCompanies", true )[ 0 ];
+
+				dgv.ClearSelection();
+				dgv.Rows[ 1 ].Selected = true;
+				( (Button)mf.Controls.Find( "m_btnRemoveCompany", true )[ 0 ] ).PerformClick();
+				dgv.CurrentCell = dgv[ 0, 1 ];
+				dgv.BeginEdit( true );
+				dgv.EditingControl.Text = "Gamma";
+				dgv.EndEdit();
+				mf.Close();
+
+				SettingsXMLFile sxmlfSaved = SettingsXMLFile.Read( strSettings );
+				Assert.Equal( 2, sxmlfSaved.Companies.Count );
+				Assert.Equal( "Alpha", ( (CompanyInfo)sxmlfSaved.Companies[ 0 ] ).CompanyName );
+				Assert.Equal( "Gamma", ( (CompanyInfo)sxmlfSaved.Companies[ 1 ] ).CompanyName );
+			}
+			finally
+			{
+				tmr.Dispose();
+				File.Delete( strSettings );
+			}
+		}
+	}
+}
