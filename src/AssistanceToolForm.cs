@@ -50,9 +50,16 @@ namespace PCN874ReportingAssistanceTool
 					new CultureInfo( string.Empty );
 			}
 
-			// The old controls are cleared before the form is rebuilt; otherwise a language switch
-			// would stack a second set of controls on top of the first.
+			// The old controls are cleared and disposed before the form is rebuilt; otherwise a
+			// language switch would stack a second set of controls on top of the first, and the
+			// old ones would keep their window handles.
+			Control[] actrlOld = new Control[ Controls.Count ];
+			Controls.CopyTo( actrlOld, 0 );
 			Controls.Clear();
+			foreach ( Control ctrl in actrlOld )
+			{
+				ctrl.Dispose();
+			}
 			InitializeComponent();
 
 			// The Hebrew option starts out however the resources define it and is only switched on

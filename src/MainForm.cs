@@ -116,10 +116,16 @@ namespace PCN874ReportingAssistanceTool
 			{
 				Thread.CurrentThread.CurrentCulture = Thread.CurrentThread.CurrentUICulture = new CultureInfo(string.Empty);
 			}
-			// The old controls are dropped so the whole form can be rebuilt in the new language.
-			// The new controls need fresh data bindings, which is why the bindings below are added
-			// on every call.
+			// The old controls are dropped and disposed so the whole form can be rebuilt in the new
+			// language. The new controls need fresh data bindings, which is why the bindings below
+			// are added on every call.
+			Control[] actrlOld = new Control[Controls.Count];
+			Controls.CopyTo(actrlOld, 0);
 			Controls.Clear();
+			foreach (Control ctrl in actrlOld)
+			{
+				ctrl.Dispose();
+			}
 			InitializeComponent(); // InitializeComponent() forgets the RTL (RightToLeft.Inherit is on by default for controls)
 			
 			if (m_sxmlf.HebrewResourcesPresent)
@@ -329,8 +335,10 @@ namespace PCN874ReportingAssistanceTool
 		
 		protected void ShowHeaderSummary(PCN874File pcn874f)
 		{
-			SummaryForm sf = new SummaryForm(pcn874f);
-			sf.ShowDialog();
+			using (SummaryForm sf = new SummaryForm(pcn874f))
+			{
+				sf.ShowDialog();
+			}
 		}
 		
 		/// <summary>
@@ -555,11 +563,22 @@ namespace PCN874ReportingAssistanceTool
 				m_bsCompanies.SuspendBinding();
 				try
 				{
-					ci.CompanyFilePath = alCompanies[0] as string;
-					ci.Invalidate();
-					if (m_bSaICValidationEnabled)
+					string strCompanyPath = alCompanies[0] as string;
+					// Another company's file is refused, as on add; the row's own file may be
+					// picked again to reload it.
+					if (strCompanyPath != ci.CompanyFilePath && !IsCompanyUnique(strCompanyPath, false))
 					{
-						ValidateInputsAndSalesCounts(ci);
+						MessageBox.Show(String.Format(m_rm.GetString("Warning_CompanyAlreadyIncluded"), strCompanyPath),
+						                m_rm.GetString("Warning_CompanyAlreadyIncludedTitle"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+					}
+					else
+					{
+						ci.CompanyFilePath = strCompanyPath;
+						ci.Invalidate();
+						if (m_bSaICValidationEnabled)
+						{
+							ValidateInputsAndSalesCounts(ci);
+						}
 					}
 				}
 				catch(Exception e)

@@ -432,8 +432,13 @@ namespace PCN874ReportingAssistanceTool
                 {
                     while (!sr.EndOfStream)
                     {
-                        // An empty line makes the indexing below throw IndexOutOfRangeException.
                         strEntry = sr.ReadLine();
+
+                        // A blank line holds no row and is skipped.
+                        if (strEntry.Length == 0)
+                        {
+                            continue;
+                        }
 
                         switch ((int)strEntry[0])
                         {
@@ -493,7 +498,7 @@ namespace PCN874ReportingAssistanceTool
             if ((string.IsNullOrEmpty(strUnifiedFederalTaxID)) ||
                 (!long.TryParse(strUnifiedFederalTaxID, out lUnifiedFederalTaxID)))
             {
-                throw new ArgumentException("strUnifiedFederalTaxID", "Invalid Federal tax ID!");
+                throw new ArgumentException("Invalid Federal tax ID!", "strUnifiedFederalTaxID");
             }
 
             if ((alPCN874FilesToMerge == null) ||
