@@ -199,7 +199,7 @@ namespace PCN874ReportingAssistanceTool
             public long SalesRecordsCount;
             public AmountInfo ZeroValueOrExemptSalesTotal;
             public AmountInfo OtherInputsTotalVAT;
-            public AmountInfo EquipmentInputsTotaVAT;
+            public AmountInfo EquipmentInputsTotalVAT;
             public long OtherAndEquipmentInputRecordsCount;
             public AmountInfo PayOrReceiveTotalVAT;
 
@@ -245,7 +245,7 @@ namespace PCN874ReportingAssistanceTool
                 n += 12;
                 pcn874Header.OtherInputsTotalVAT = AmountInfo.Parse(strHeaderData.Substring(n, 10));
                 n += 10;
-                pcn874Header.EquipmentInputsTotaVAT = AmountInfo.Parse(strHeaderData.Substring(n, 10));
+                pcn874Header.EquipmentInputsTotalVAT = AmountInfo.Parse(strHeaderData.Substring(n, 10));
                 n += 10;
                 pcn874Header.OtherAndEquipmentInputRecordsCount = long.Parse(strHeaderData.Substring(n, 9));
                 n += 9;
@@ -261,7 +261,7 @@ namespace PCN874ReportingAssistanceTool
             /// </summary>
             public override string ToString()
             {
-                return string.Format("{0}{1:000000000}{2}{3}{4}{5}{6}{7}{8}{9:000000000}{10}{11}{12}{13:000000000}{14}", this.EntryType, this.VATTaxpayerIdentificationNumber, this.SubmittedMonth.ToString("yyyyMM"), this.ReportType, this.FileGenerationDate.ToString("yyyyMMdd"), this.TotalTaxableSales, this.TotalTaxableSalesVAT, this.DifferentRateTotalTaxableSales, this.DifferentRateTotalTaxableSalesVAT, this.SalesRecordsCount, this.ZeroValueOrExemptSalesTotal, this.OtherInputsTotalVAT, this.EquipmentInputsTotaVAT, this.OtherAndEquipmentInputRecordsCount, this.PayOrReceiveTotalVAT);
+                return string.Format("{0}{1:000000000}{2}{3}{4}{5}{6}{7}{8}{9:000000000}{10}{11}{12}{13:000000000}{14}", this.EntryType, this.VATTaxpayerIdentificationNumber, this.SubmittedMonth.ToString("yyyyMM"), this.ReportType, this.FileGenerationDate.ToString("yyyyMMdd"), this.TotalTaxableSales, this.TotalTaxableSalesVAT, this.DifferentRateTotalTaxableSales, this.DifferentRateTotalTaxableSalesVAT, this.SalesRecordsCount, this.ZeroValueOrExemptSalesTotal, this.OtherInputsTotalVAT, this.EquipmentInputsTotalVAT, this.OtherAndEquipmentInputRecordsCount, this.PayOrReceiveTotalVAT);
             }
 
             /// <summary>
@@ -406,10 +406,10 @@ namespace PCN874ReportingAssistanceTool
 
         public static PCN874File Parse(string strFilePath)
         {
-            PCN874File ospcf = new PCN874File();
-            ospcf.FilePath = strFilePath;
-            ospcf.Parse();
-            return ospcf;
+            PCN874File pcn874f = new PCN874File();
+            pcn874f.FilePath = strFilePath;
+            pcn874f.Parse();
+            return pcn874f;
         }
 
         /// <summary>
@@ -507,46 +507,46 @@ namespace PCN874ReportingAssistanceTool
                 throw new ArgumentNullException("alPCN874FilesToMerge", "Invalid files-to-merge list!");
             }
 
-            PCN874File pcn874FileInfo;
+            PCN874File pcn874fMerged;
 
             // The submitted month, the report type and the different-rate totals are taken from
             // the first file only. The merged header holds references to that file's amount
             // objects, not copies of them.
             PCN874File pcn874fTemplateFile = alPCN874FilesToMerge[0] as PCN874File;
 
-            pcn874FileInfo = new PCN874File();
-            pcn874FileInfo.FilePath = strFilePath;
-            pcn874FileInfo.Header = new PCN874Header();
-            pcn874FileInfo.Header.VATTaxpayerIdentificationNumber = lUnifiedFederalTaxID;
-            pcn874FileInfo.Header.SubmittedMonth = pcn874fTemplateFile.Header.SubmittedMonth;
-            pcn874FileInfo.Header.ReportType = pcn874fTemplateFile.Header.ReportType;
-            pcn874FileInfo.Header.DifferentRateTotalTaxableSales = pcn874fTemplateFile.Header.DifferentRateTotalTaxableSales;
-            pcn874FileInfo.Header.DifferentRateTotalTaxableSalesVAT = pcn874fTemplateFile.Header.DifferentRateTotalTaxableSalesVAT;
+            pcn874fMerged = new PCN874File();
+            pcn874fMerged.FilePath = strFilePath;
+            pcn874fMerged.Header = new PCN874Header();
+            pcn874fMerged.Header.VATTaxpayerIdentificationNumber = lUnifiedFederalTaxID;
+            pcn874fMerged.Header.SubmittedMonth = pcn874fTemplateFile.Header.SubmittedMonth;
+            pcn874fMerged.Header.ReportType = pcn874fTemplateFile.Header.ReportType;
+            pcn874fMerged.Header.DifferentRateTotalTaxableSales = pcn874fTemplateFile.Header.DifferentRateTotalTaxableSales;
+            pcn874fMerged.Header.DifferentRateTotalTaxableSalesVAT = pcn874fTemplateFile.Header.DifferentRateTotalTaxableSalesVAT;
             // The generation date is the time of the merge, not any of the source dates.
-            pcn874FileInfo.Header.FileGenerationDate = DateTime.Now;
-            pcn874FileInfo.Transactions = new ArrayList();
-            pcn874FileInfo.Closing = new PCN874Closing();
-            pcn874FileInfo.Closing.VATTaxpayerIdentificationNumber = lUnifiedFederalTaxID;
+            pcn874fMerged.Header.FileGenerationDate = DateTime.Now;
+            pcn874fMerged.Transactions = new ArrayList();
+            pcn874fMerged.Closing = new PCN874Closing();
+            pcn874fMerged.Closing.VATTaxpayerIdentificationNumber = lUnifiedFederalTaxID;
 
             // Every element of the list must be a PCN874File that has a parsed header. The amount
             // totals start as null and take their width from the first file. Amounts of different
             // widths throw ArgumentException.
             foreach (PCN874File pcn874fCurrentFile in alPCN874FilesToMerge)
             {
-                pcn874FileInfo.Header.TotalTaxableSales += pcn874fCurrentFile.Header.TotalTaxableSales;
-                pcn874FileInfo.Header.TotalTaxableSalesVAT += pcn874fCurrentFile.Header.TotalTaxableSalesVAT;
-                pcn874FileInfo.Header.SalesRecordsCount += pcn874fCurrentFile.Header.SalesRecordsCount;
-                pcn874FileInfo.Header.ZeroValueOrExemptSalesTotal += pcn874fCurrentFile.Header.ZeroValueOrExemptSalesTotal;
-                pcn874FileInfo.Header.OtherInputsTotalVAT += pcn874fCurrentFile.Header.OtherInputsTotalVAT;
-                pcn874FileInfo.Header.EquipmentInputsTotaVAT += pcn874fCurrentFile.Header.EquipmentInputsTotaVAT;
-                pcn874FileInfo.Header.OtherAndEquipmentInputRecordsCount += pcn874fCurrentFile.Header.OtherAndEquipmentInputRecordsCount;
-                pcn874FileInfo.Header.PayOrReceiveTotalVAT += pcn874fCurrentFile.Header.PayOrReceiveTotalVAT;
+                pcn874fMerged.Header.TotalTaxableSales += pcn874fCurrentFile.Header.TotalTaxableSales;
+                pcn874fMerged.Header.TotalTaxableSalesVAT += pcn874fCurrentFile.Header.TotalTaxableSalesVAT;
+                pcn874fMerged.Header.SalesRecordsCount += pcn874fCurrentFile.Header.SalesRecordsCount;
+                pcn874fMerged.Header.ZeroValueOrExemptSalesTotal += pcn874fCurrentFile.Header.ZeroValueOrExemptSalesTotal;
+                pcn874fMerged.Header.OtherInputsTotalVAT += pcn874fCurrentFile.Header.OtherInputsTotalVAT;
+                pcn874fMerged.Header.EquipmentInputsTotalVAT += pcn874fCurrentFile.Header.EquipmentInputsTotalVAT;
+                pcn874fMerged.Header.OtherAndEquipmentInputRecordsCount += pcn874fCurrentFile.Header.OtherAndEquipmentInputRecordsCount;
+                pcn874fMerged.Header.PayOrReceiveTotalVAT += pcn874fCurrentFile.Header.PayOrReceiveTotalVAT;
                 // The transaction rows are shared with the source files, so editing them through
                 // the merged file also changes the sources.
-                pcn874FileInfo.Transactions.AddRange(pcn874fCurrentFile.Transactions);
+                pcn874fMerged.Transactions.AddRange(pcn874fCurrentFile.Transactions);
             }
 
-            return pcn874FileInfo;
+            return pcn874fMerged;
         }
 
         public void Save()

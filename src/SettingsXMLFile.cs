@@ -17,7 +17,7 @@ namespace PCN874ReportingAssistanceTool
     {
         private string m_strFilePath;
         private string m_strLastUnifiedCompanyName;
-        private long m_lLastUnfiedFederalTaxID;
+        private long m_lLastUnifiedFederalTaxID;
         private ArrayList m_alCompanies = new ArrayList();
         private bool m_bHebrewResourcesPresent = false;
         private string m_strLayoutCulture;
@@ -54,11 +54,11 @@ namespace PCN874ReportingAssistanceTool
         {
             get
             {
-                return m_lLastUnfiedFederalTaxID;
+                return m_lLastUnifiedFederalTaxID;
             }
             set
             {
-                m_lLastUnfiedFederalTaxID = value;
+                m_lLastUnifiedFederalTaxID = value;
             }
         }
 

@@ -52,7 +52,7 @@ namespace PCN874ReportingAssistanceTool
 			m_alLines.Add(string.Format(m_rm.GetString("Summary_LT"), long.Parse(pcn874fInput.Header.TotalTaxableSales.ToString(), System.Globalization.CultureInfo.InvariantCulture)));
 			m_alLines.Add(string.Format(m_rm.GetString("Summary_ToT"), long.Parse(pcn874fInput.Header.TotalTaxableSalesVAT.ToString(), System.Globalization.CultureInfo.InvariantCulture)));
 			m_alLines.Add(string.Format(m_rm.GetString("Summary_ET"), long.Parse(pcn874fInput.Header.ZeroValueOrExemptSalesTotal.ToString(), System.Globalization.CultureInfo.InvariantCulture)));
-			m_alLines.Add(string.Format(m_rm.GetString("Summary_ToFAI"), long.Parse(pcn874fInput.Header.EquipmentInputsTotaVAT.ToString(), System.Globalization.CultureInfo.InvariantCulture)));
+			m_alLines.Add(string.Format(m_rm.GetString("Summary_ToFAI"), long.Parse(pcn874fInput.Header.EquipmentInputsTotalVAT.ToString(), System.Globalization.CultureInfo.InvariantCulture)));
 		}
 
 
@@ -80,17 +80,17 @@ namespace PCN874ReportingAssistanceTool
 		/// </summary>
 		private void m_pd_PrintPage(object objSender, PrintPageEventArgs ppea)
 		{
-			float fLeftMargin, fTopMargin, fImageHeight;
+			float fLeftMargin, fTopMargin, fLineHeight;
 
 			fLeftMargin = (float)ppea.MarginBounds.Left;
 			fTopMargin = (float)ppea.MarginBounds.Top;
-			fImageHeight = (float)this.Font.GetHeight(ppea.Graphics);
+			fLineHeight = (float)this.Font.GetHeight(ppea.Graphics);
 
 			foreach (string strLineToPrint in m_alLines)
 			{
 				ppea.Graphics.DrawString(strLineToPrint, this.Font, Brushes.Black, fLeftMargin, fTopMargin);
 
-				fTopMargin += fImageHeight;
+				fTopMargin += fLineHeight;
 			}
 
 			ppea.HasMorePages = false;
