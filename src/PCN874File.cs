@@ -96,8 +96,7 @@ namespace PCN874ReportingAssistanceTool
                     throw new ArgumentNullException("strData", "Data not initialized!");
                 }
 
-                AmountInfo ai = new AmountInfo(strData.Substring(0, 1) == "+" ? SignEnum.Plus : SignEnum.Minus, long.Parse(strData.Substring(1)), strData.Length - 1);
-                return ai;
+                return new AmountInfo(strData.Substring(0, 1) == "+" ? SignEnum.Plus : SignEnum.Minus, long.Parse(strData.Substring(1)), strData.Length - 1);
             }
 
             /// <summary>
@@ -456,8 +455,7 @@ namespace PCN874ReportingAssistanceTool
                             case (int)PCN874EntryTypeEnum.R:
                             case (int)PCN874EntryTypeEnum.T:
                             case (int)PCN874EntryTypeEnum.Y:
-                                PCN874Transaction pcn874t = PCN874Transaction.Parse(strEntry);
-                                this.Transactions.Add(pcn874t);
+                                this.Transactions.Add(PCN874Transaction.Parse(strEntry));
                                 break;
                             case (int)PCN874EntryTypeEnum.X:
                                 this.Closing = PCN874Closing.Parse(strEntry);

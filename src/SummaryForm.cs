@@ -82,9 +82,9 @@ namespace PCN874ReportingAssistanceTool
 		{
 			float fLeftMargin, fTopMargin, fLineHeight;
 
-			fLeftMargin = (float)ppea.MarginBounds.Left;
-			fTopMargin = (float)ppea.MarginBounds.Top;
-			fLineHeight = (float)this.Font.GetHeight(ppea.Graphics);
+			fLeftMargin = ppea.MarginBounds.Left;
+			fTopMargin = ppea.MarginBounds.Top;
+			fLineHeight = this.Font.GetHeight(ppea.Graphics);
 
 			foreach (string strLineToPrint in m_alLines)
 			{
