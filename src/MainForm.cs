@@ -409,7 +409,12 @@ namespace PCN874ReportingAssistanceTool
 				sfd.ValidateNames = true;
 				if (sfd.ShowDialog() == DialogResult.OK)
 				{
-					Environment.CurrentDirectory = Path.GetDirectoryName(sfd.FileName);
+					// Not every dialog checks that the folder exists; a new folder is made only when
+					// the merged file is saved, so the current directory moves to a folder that is there.
+					if (Directory.Exists(Path.GetDirectoryName(sfd.FileName)))
+					{
+						Environment.CurrentDirectory = Path.GetDirectoryName(sfd.FileName);
+					}
 					m_tbPath.Text = sfd.FileName;
 					ValidateGenerateOutputAndValidateCompaniesButtons();
 				}

@@ -50,12 +50,35 @@ namespace PCN874ReportingAssistanceTool.Tests
 				dgv.BeginEdit( true );
 				dgv.EditingControl.Text = "Gamma";
 				dgv.EndEdit();
+				// An output file in a folder that is not there yet; the folder is made on Generate.
+				string strOutput = Path.Combine( Path.GetTempPath(), Path.GetRandomFileName(),
+					"merged.874" );
+				tmr.Tick += delegate
+				{
+					foreach ( Form frm in Application.OpenForms )
+					{
+						foreach ( Control ctrl in frm.Controls )
+						{
+							ComboBox cb = ctrl as ComboBox;
+							if ( cb != null && cb.DropDownStyle == ComboBoxStyle.DropDown )
+							{
+								tmr.Stop();
+								cb.Text = strOutput;
+								frm.AcceptButton.PerformClick();
+								return;
+							}
+						}
+					}
+				};
+				tmr.Start();
+				( (Button)mf.Controls.Find( "m_btnOutputFile", true )[ 0 ] ).PerformClick();
 				mf.Close();
 
 				SettingsXMLFile sxmlfSaved = SettingsXMLFile.Read( strSettings );
 				Assert.Equal( 2, sxmlfSaved.Companies.Count );
 				Assert.Equal( "Alpha", ( (CompanyInfo)sxmlfSaved.Companies[ 0 ] ).CompanyName );
 				Assert.Equal( "Gamma", ( (CompanyInfo)sxmlfSaved.Companies[ 1 ] ).CompanyName );
+				Assert.Equal( strOutput, sxmlfSaved.FilePath );
 			}
 			finally
 			{
