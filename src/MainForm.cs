@@ -411,9 +411,10 @@ namespace PCN874ReportingAssistanceTool
 				{
 					// Not every dialog checks that the folder exists; a new folder is made only when
 					// the merged file is saved, so the current directory moves to a folder that is there.
-					if (Directory.Exists(Path.GetDirectoryName(sfd.FileName)))
+					string strFolder = Path.GetDirectoryName(sfd.FileName);
+					if (Directory.Exists(strFolder))
 					{
-						Environment.CurrentDirectory = Path.GetDirectoryName(sfd.FileName);
+						Environment.CurrentDirectory = strFolder;
 					}
 					m_tbPath.Text = sfd.FileName;
 					ValidateGenerateOutputAndValidateCompaniesButtons();
