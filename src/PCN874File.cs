@@ -7,11 +7,11 @@ using System.Xml.Serialization;
 /* This file defines the behavior of a PCN874 Gov file containing 3 types of entries: Header entry, Transactions entries and Closing entry.
  * Each one of these entry types defines a set of properties/actions for handling and defining data it contains.
  * 
- * Header entry: 'O' type entry (65Byte, fixed length) - defines a set of totals relating to all Transactions entries present in the PCN874 file
+ * Header entry: 'O' type entry (131 Byte, fixed length) - defines a set of totals relating to all Transactions entries present in the PCN874 file
  * 
- * Transactions entries: (length 43 Byte, fixed length) - these entries can be of: 'C','H','I','K','L','M','P','R','S','T' or 'Y' types
+ * Transactions entries: (length 60 Byte, fixed length) - these entries can be of: 'C','H','I','K','L','M','P','R','S','T' or 'Y' types
  * 
- * Closing entry: 1 'X' type entry (9 Byte, fixed length)
+ * Closing entry: 1 'X' type entry (10 Byte, fixed length)
  * 
  * Any other entry type besides these presented above will be rejected/ignored during the PCN874 parsing/generating process.
  * 
