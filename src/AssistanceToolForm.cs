@@ -279,7 +279,7 @@ namespace PCN874ReportingAssistanceTool
 		}
 
 		/// <summary>
-		/// Fires when the Hebrew radio buton has been pressed.
+		/// Fires when the Hebrew radio button has been pressed.
 		/// </summary>
 		private void m_rbtnHebrew_CheckedChanged( object objSender,
 			EventArgs ea )
@@ -297,7 +297,7 @@ namespace PCN874ReportingAssistanceTool
 		}
 
 		/// <summary>
-		/// Fires when the English radio buton has been pressed.
+		/// Fires when the English radio button has been pressed.
 		/// </summary>
 		private void m_rbtnDefault_CheckedChanged( object objSender,
 			EventArgs ea )

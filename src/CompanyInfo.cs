@@ -47,7 +47,7 @@ namespace PCN874ReportingAssistanceTool
 		private string m_strCompanyFilePath;
 
 		/// <summary>
-		/// Holds a value for the parsed PCN874F file.
+		/// Holds a value for the parsed PCN874 file.
 		/// </summary>
 		private PCN874File m_pcn874fFile;
 

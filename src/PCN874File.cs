@@ -50,8 +50,8 @@ namespace PCN874ReportingAssistanceTool
             H = (int)'H',
             C = (int)'C',
             X = (int)'X',   // Closing entry
-            A = (int)'A',   // not applicable for this file, we have it here just for completeness of the implementation, we are not using it anyway because Invoices are not subject of this assistance tool oprerations
-            Z = (int)'Z'    // not applicable for this file, we have it here just for completeness of the implementation, we are not using it anyway because Invoices are not subject of this assistance tool oprerations
+            A = (int)'A',   // not applicable for this file, we have it here just for completeness of the implementation, we are not using it anyway because Invoices are not subject of this assistance tool operations
+            Z = (int)'Z'    // not applicable for this file, we have it here just for completeness of the implementation, we are not using it anyway because Invoices are not subject of this assistance tool operations
         }
 
         public enum SignEnum
@@ -475,7 +475,7 @@ namespace PCN874ReportingAssistanceTool
         }
 
         /// <summary>
-        /// Merges multiple PCN874 files data into one PCN874 file. All the source files data is summarized into the output one after succesfull validation tests.
+        /// Merges multiple PCN874 files data into one PCN874 file. All the source files data is summarized into the output one after successful validation tests.
         /// The information contained in the Header of this file relate strictly to information contained in the first file from the list. Please 
         /// use standard validation methods on the output file after the merging process completion.
         /// </summary>
