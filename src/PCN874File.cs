@@ -315,7 +315,7 @@ namespace PCN874ReportingAssistanceTool
                 pcn874Transaction.TotalInvoiceVAT = long.Parse(strTransactionData.Substring(n, 9));
                 n += 9;
                 // Any character other than '+' is read as Minus.
-                pcn874Transaction.CreditOrSummaryInvoiceSign = strTransactionData[n].ToString() == "+" ? SignEnum.Plus : SignEnum.Minus;
+                pcn874Transaction.CreditOrSummaryInvoiceSign = strTransactionData[n] == '+' ? SignEnum.Plus : SignEnum.Minus;
                 n++;
                 pcn874Transaction.InvoiceTotalWithoutVAT = long.Parse(strTransactionData.Substring(n, 10));
                 n += 10;
