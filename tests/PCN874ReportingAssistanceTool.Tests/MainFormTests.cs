@@ -11,7 +11,7 @@ namespace PCN874ReportingAssistanceTool.Tests
 	public class MainFormTests
 	{
 		[Fact]
-		public void MergeTab_RemoveAndRename_AreSavedOnClose()
+		public void MergeTab_RemoveRenameAndOutputFile_AreSavedOnClose()
 		{
 			string strSettings = String.Format( "{0}\\Settings.xml", Application.StartupPath );
 			SettingsXMLFile sxmlf = new SettingsXMLFile();
